@@ -81,7 +81,7 @@ namespace Movies.Web.Controllers
             if(actorResult == null)
             {
                 // The view still renders and gets a null model in this case.
-                ViewBag.ErrorMesssage = "The actor must be contained within the list, please select and try again";
+                ViewBag.ErrorMessage = "The actor must be contained within the list, please select and try again";
             }
             return View(actorResult);
         }

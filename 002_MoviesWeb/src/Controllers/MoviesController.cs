@@ -53,7 +53,7 @@ namespace Movies.Web.Controllers {
 
                 }
 
-                _moviesDb.Add(movie.MapToMovie(actorsFromDB, director, _moviesDb.Count + 1));
+                _moviesDb.Add(movie.MapToMovie(actorsFromDB, director, _moviesDb.Any() ? _moviesDb.Max(x => x.Id) + 1 : 1));
                 return RedirectToAction("Index");
             } catch (Exception e) {
                 TempData.Add("errorMessage", e.Message);

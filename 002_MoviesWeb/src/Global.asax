@@ -1,0 +1,1 @@
+<%@ Application Codebehind="Global.asax.cs" Inherits="Movies.Web.MvcApplication" Language="C#" %>
