@@ -35,13 +35,13 @@ namespace Movies.Tests
             {
                 BaseAddress = new Uri("http://127.0.0.1:" + port)
             };
-            for (var tries = 0; ; tries++)
+            for (var tries = 0; tries < 300 && !run.HasExited; tries++)
             {
                 try
                 {
-                    if (client.GetAsync("/").Result.StatusCode == HttpStatusCode.OK) break;
+                    if (client.GetAsync("/").Result.IsSuccessStatusCode) break;
                 }
-                catch (AggregateException) when (tries < 300 && !run.HasExited)
+                catch (AggregateException)
                 {
                 }
                 Thread.Sleep(1000);
