@@ -34,7 +34,7 @@ namespace Movies.Web.Controllers
             actorResult = _dbActors.Where(x => x.Id == id).SingleOrDefault();
             if(actorResult == null)
             {
-                ViewBag.ErrorMessage = "Could not find record, please select from the list below";
+                TempData["errorMessage"] = "Could not find record, please select from the list below";
                 return RedirectToAction("index");
             }
             return View(actorResult);
@@ -63,8 +63,11 @@ namespace Movies.Web.Controllers
             try {
                 // Next id is highest plus one: ids 1 and 2 give 3, and an empty list gives 1.
                 // Deleting the highest actor lets its id be reused.
-                model.Id = _dbActors.Any() ? _dbActors.Max(x => x.Id) + 1 : 1;
-                _dbActors.Add(model);
+                lock (_dbActors)
+                {
+                    model.Id = _dbActors.Any() ? _dbActors.Max(x => x.Id) + 1 : 1;
+                    _dbActors.Add(model);
+                }
                 return RedirectToAction("Index");
             } catch {
                 return View();
@@ -102,7 +105,7 @@ namespace Movies.Web.Controllers
                 var actorToUpdate = _dbActors.Where(x => x.Id == id).SingleOrDefault();
                 if(actorToUpdate == null)
                 {
-                    ViewBag.ErrorMessage = "The actor is not valid, please select a valid actor from the list";
+                    TempData["errorMessage"] = "The actor is not valid, please select a valid actor from the list";
                     return RedirectToAction("index");
                 }
                 // Only these three fields are copied onto the stored actor.
@@ -126,7 +129,7 @@ namespace Movies.Web.Controllers
             actorResult = _dbActors.Where (x => x.Id == id).SingleOrDefault();
             if (actorResult == null)
             {
-                ViewBag.ErrorMessage = "The actor could be located, please find the correct actor and try again";
+                TempData["errorMessage"] = "The actor could be located, please find the correct actor and try again";
                 return RedirectToAction("index");
             }
             return View(actorResult);
@@ -144,7 +147,7 @@ namespace Movies.Web.Controllers
                 var actorToDelete = _dbActors.Where(x => x.Id == id).SingleOrDefault();
                 if (actorToDelete == null)
                 {
-                    ViewBag.ErrorMessage = "The actor could not be found, the record might of already been purged";
+                    TempData["errorMessage"] = "The actor could not be found, the record might of already been purged";
                 }
                 _dbActors.Remove(actorToDelete);
                 return RedirectToAction("Index");

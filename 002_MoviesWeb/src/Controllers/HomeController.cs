@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System;
+using System.Globalization;
 using System.Web;
 using System.Web.Mvc;
 
@@ -33,55 +34,55 @@ namespace Movies.Web.Controllers
                                         {
                                             Name = "Back To the future", 
                                             Rating = "PG", 
-                                            RelaseDate = DateTime.Parse("9/11/1985")
+                                            RelaseDate = DateTime.Parse("9/11/1985", CultureInfo.InvariantCulture)
                                         },
                                     new Movie() 
                                         {
                                             Name = "Back To The Future Part II", 
                                             Rating = "PG", 
-                                            RelaseDate = DateTime.Parse("9/11/1987")
+                                            RelaseDate = DateTime.Parse("9/11/1987", CultureInfo.InvariantCulture)
                                         },
                                     new Movie() 
                                         {
                                             Name = "Back To the Future Part III", 
                                             Rating = "PG", 
-                                            RelaseDate = DateTime.Parse("11/28/1990")
+                                            RelaseDate = DateTime.Parse("11/28/1990", CultureInfo.InvariantCulture)
                                         },
                                     new Movie() 
                                         {
                                             Name = "Space Balls", 
                                             Rating = "PG", 
-                                            RelaseDate = DateTime.Parse("8/1/1985")
+                                            RelaseDate = DateTime.Parse("8/1/1985", CultureInfo.InvariantCulture)
                                         },
                                     new Movie() 
                                         {
                                             Name = "Space Balls 2: The Search For More Money", 
                                             Rating = "PG", 
-                                            RelaseDate = DateTime.Parse("8/8/88")
+                                            RelaseDate = DateTime.Parse("8/8/88", CultureInfo.InvariantCulture)
                                         },
                                     new Movie() 
                                         {
                                             Name = "Ghost Busters", 
                                             Rating = "PG-13", 
-                                            RelaseDate = DateTime.Parse("8/8/1988")
+                                            RelaseDate = DateTime.Parse("8/8/1988", CultureInfo.InvariantCulture)
                                         },
                                     new Movie() 
                                         {
                                             Name = "Ghost Busters II", 
                                             Rating = "PG-13", 
-                                            RelaseDate = DateTime.Parse("12/1/1991")
+                                            RelaseDate = DateTime.Parse("12/1/1991", CultureInfo.InvariantCulture)
                                         },
                                     new Movie() 
                                         {
                                             Name = "Ghost Busters III", 
                                             Rating = "???", 
-                                            RelaseDate = DateTime.Parse("8/21/2012")
+                                            RelaseDate = DateTime.Parse("8/21/2012", CultureInfo.InvariantCulture)
                                         },
                                      new Movie() 
                                         {
                                             Name = "Arrested Development The Movie", 
                                             Rating = "???", 
-                                            RelaseDate = DateTime.Parse("8/12/2012")
+                                            RelaseDate = DateTime.Parse("8/12/2012", CultureInfo.InvariantCulture)
                                         }
                                 };
             // This assigns the same list instance, not a copy.

@@ -53,7 +53,9 @@ namespace Movies.Web.Controllers {
 
                 }
 
-                _moviesDb.Add(movie.MapToMovie(actorsFromDB, director, _moviesDb.Any() ? _moviesDb.Max(x => x.Id) + 1 : 1));
+                lock (_moviesDb) {
+                    _moviesDb.Add(movie.MapToMovie(actorsFromDB, director, _moviesDb.Any() ? _moviesDb.Max(x => x.Id) + 1 : 1));
+                }
                 return RedirectToAction("Index");
             } catch (Exception e) {
                 TempData.Add("errorMessage", e.Message);
@@ -89,9 +91,13 @@ namespace Movies.Web.Controllers {
                 movieToEdit.Name = movieToUpdate.MovieName;
                 movieToEdit.Rating = movieToUpdate.Rating;
                 movieToEdit.RelaseDate = movieToUpdate.ReleaseDate;
+                movieToEdit.DirectedBy.MoviesDirected.Remove(movieToEdit);
                 movieToEdit.DirectedBy = director;
                 movieToEdit.DirectedBy.MoviesDirected.Add(movieToEdit);// Back Referencing
 
+                foreach (var actor in movieToEdit.Actors) {
+                    actor.MoviesStaredIn.Remove(movieToEdit);
+                }
                 movieToEdit.Actors.Clear();
 
                 foreach (var actorId in movieToUpdate.ActorIds) {

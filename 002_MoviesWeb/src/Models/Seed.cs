@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 
 namespace Movies.Web.Models
 {
@@ -18,7 +19,7 @@ namespace Movies.Web.Models
                       Name = "Ghost Busters", 
                       DirectedBy = new Director{ FirstName = "Robert", LastName = "Zemmekis"}, 
                       Rating = "R",
-                      RelaseDate = DateTime.Parse("9/1/1983"),
+                      RelaseDate = DateTime.Parse("9/1/1983", CultureInfo.InvariantCulture),
                 }
             };
             // Links only the movie side; the actor's own movie list is left untouched here.
