@@ -27,7 +27,6 @@ namespace Movies.Web.Controllers
         /// </summary>
         ICollection<Movie> GetMovieList()
         {
-            List<Movie> movies;
             var movieList = new List<Movie>()
                                 {
                                     new Movie() 
@@ -85,10 +84,8 @@ namespace Movies.Web.Controllers
                                             RelaseDate = DateTime.Parse("8/12/2012", CultureInfo.InvariantCulture)
                                         }
                                 };
-            // This assigns the same list instance, not a copy.
-            movies = movieList;
 
-            return movies;   
+            return movieList;
 
         }
 
