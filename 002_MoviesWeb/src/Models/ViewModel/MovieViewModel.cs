@@ -68,7 +68,7 @@ namespace Movies.Web.Models.ViewModel
             this.ReleaseDate = movie.RelaseDate;
             // ToArray gives a fixed-size array, so calling Add on ActorIds afterwards throws
             // NotSupportedException.
-            this.ActorIds = movie.Actors.Select<Actor, int>(x => x.Id).ToArray();
+            this.ActorIds = movie.Actors.Select(x => x.Id).ToArray();
             this.SelectedDirector = movie.DirectedBy.Id;
             return this;
         }
